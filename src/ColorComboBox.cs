@@ -1,0 +1,54 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace TermCorrectWPS
+{
+    public class ColorComboBox : ComboBox
+    {
+        public Color SelectedColor
+        {
+            get
+            {
+                string sc=this.Text;
+				if (sc.Contains(","))
+					{
+					string[] iu=sc.Split(',');
+					int r=Convert.ToInt32(iu[0]);
+					// A single value with a comma, such as "128,", reuses the red part for any
+					// missing green or blue, so "128" alone is never split and goes to FromName
+					// instead.
+					int g=Convert.ToInt32(iu.Length > 1 ? iu[1] : iu[0]);
+					int b=Convert.ToInt32(iu.Length > 2 ? iu[2] : iu[0]);
+					return Color.FromArgb(r,g,b);
+					}
+				else
+					{
+                	return Color.FromName(this.Text);
+					}
+            }
+        }
+        public ColorComboBox()
+        {
+            this.DrawMode = DrawMode.OwnerDrawFixed;
+            this.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.ItemHeight = 18;
+            this.Text = "Red";
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            Rectangle r = e.Bounds;
+            if (e.Index >= 0)
+            {
+                // Each item is painted by treating its text as a colour name, so "R,G,B" items
+                // draw as an unknown, fully transparent colour.
+                using (Brush brush = new SolidBrush(Color.FromName(this.Items[e.Index].ToString())))
+                {
+                    // The swatch is inset two pixels top and bottom to leave a gap between rows.
+                    e.Graphics.FillRectangle(brush, r.X, r.Y+2, r.Width, r.Height-4);
+                }
+            }
+        }
+    }
+}
