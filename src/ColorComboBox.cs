@@ -10,23 +10,27 @@ namespace TermCorrectWPS
         {
             get
             {
-                string sc=this.Text;
+                return ToColor(this.Text);
+            }
+        }
+
+        private static Color ToColor(string sc)
+        {
 				if (sc.Contains(","))
 					{
-					string[] iu=sc.Split(',');
+					string[] iu=sc.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 					int r=Convert.ToInt32(iu[0]);
-					// A single value with a comma, such as "128,", reuses the red part for any
-					// missing green or blue, so "128" alone is never split and goes to FromName
-					// instead.
+					// Empty parts count as missing: a single value with a comma, such as "128,", reuses
+					// the red part for the missing green and blue, so "128" alone is never split and
+					// goes to FromName instead.
 					int g=Convert.ToInt32(iu.Length > 1 ? iu[1] : iu[0]);
 					int b=Convert.ToInt32(iu.Length > 2 ? iu[2] : iu[0]);
 					return Color.FromArgb(r,g,b);
 					}
 				else
 					{
-                	return Color.FromName(this.Text);
+                	return Color.FromName(sc);
 					}
-            }
         }
         public ColorComboBox()
         {
@@ -41,9 +45,8 @@ namespace TermCorrectWPS
             Rectangle r = e.Bounds;
             if (e.Index >= 0)
             {
-                // Each item is painted by treating its text as a colour name, so "R,G,B" items
-                // draw as an unknown, fully transparent colour.
-                using (Brush brush = new SolidBrush(Color.FromName(this.Items[e.Index].ToString())))
+                // Each item is painted in the colour that SelectedColor gives for its text.
+                using (Brush brush = new SolidBrush(ToColor(this.Items[e.Index].ToString())))
                 {
                     // The swatch is inset two pixels top and bottom to leave a gap between rows.
                     e.Graphics.FillRectangle(brush, r.X, r.Y+2, r.Width, r.Height-4);

@@ -180,5 +180,34 @@ namespace TermCorrectWPS
         {
             Close();
         }
+
+        /// <summary>
+        /// Writes text into the document's bookmark of that name and keeps the bookmark over it;
+        /// a document without that bookmark is left alone.
+        /// </summary>
+        private void SetBookMarkText(string name, string text)
+        {
+            Word.Document doc = SelriVikCorrect.wpsapp.ActiveDocument;
+            if (!doc.Bookmarks.Exists(name))
+            {
+                return;
+            }
+            Word.Range range = doc.Bookmarks[name].Range;
+            range.Text = text;
+            object mark = range;
+            doc.Bookmarks.Add(name, ref mark);
+        }
+
+        private void SetSignature(string signature, string send_num)
+        {
+            SetBookMarkText("send_num", send_num);
+            SetBookMarkText("signature", signature == "" ? "" : "签发人：" + signature);
+        }
+
+        private void SetPrintInformation(string print_dep, string print_date)
+        {
+            SetBookMarkText("print_dep", print_dep);
+            SetBookMarkText("print_date", print_date + "印发");
+        }
     }
 }

@@ -11,6 +11,7 @@ using System.Web;
 
 
 using System.Web.Script.Serialization;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace TermCorrectWPS
 {

@@ -32,7 +32,7 @@ namespace TermCorrectWPS
             string sci_type = SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "sci_type");
             if (sci_type == "1") 
             {
-                string result_sciResult = SelriVikCorrectHttp.GetGeneralContent("http://203.0.113.10:8039/do?method=get_paper_classifcation", "Get");
+                string result_sciResult = SelriVikCorrectHttp.GetGeneralContent(SelriVikCorrect.correctpath + "/do?method=get_paper_classifcation", "Get");
                 System.Web.Script.Serialization.JavaScriptSerializer TempSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
                 List<Result.Sci_Json> Sci_Json_obj = TempSerializer.Deserialize<List<Result.Sci_Json>>(result_sciResult);
 

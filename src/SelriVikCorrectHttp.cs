@@ -1232,6 +1232,192 @@ namespace TermCorrectWPS
                 UpdateProgressFrm();
             }
         }
+        private static void SelriVikCorrectPassageByHttp()
+        {
+            string fanganword = "";
+            string result;
+            int current_mul_line = 0;
+            string psg_str;
+            int psg_start;
+            while (true)
+            {
+                try
+                {
+                    lock (lockobject)
+                    {
+                        fanganword = "";
+                        mul_line++;
+                        if (mul_line > correct_sentences_num || SelriVikCorrect.thread_exit)
+                        {
+                            break;
+                        }
+                        current_mul_line = mul_line;
+                        Word.Range psg_range = split_type == 1 ? sel_paragraphs[current_mul_line].Range : sel_sentences[current_mul_line];
+                        psg_str = TrimSpecialWord(psg_range.Text, true);
+                        psg_start = psg_range.Start;
+                    }
+
+                    string current_strict_degree = "l";
+                    if (SelriVikCorrect.checklevel == 4)
+                    {
+                        current_strict_degree = "h";
+                    }
+                    //////发送学科校对
+                    if (SelriVikCorrect.correct_type == "1")
+                    {
+                        fanganword = "correct&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(psg_str) + "&domains=" + HttpUtility.UrlEncode("['" + domain + "']") + "&strict_degree=h&error_types="+ HttpUtility.UrlEncode("[7001|7002]") + "&ukey=" + HttpUtility.UrlEncode(SelriVikCorrect.pwd) +"&token=" + SelriVikCorrect.token;
+                    }
+                    else
+                    {
+                        fanganword = "proofread&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(psg_str) + "&domains=ALL&strict_degree=" + current_strict_degree + "&token=" + SelriVikCorrect.token;
+                    }
+                    userid = SelriVikCorrect.username;
+                    count_juzi += 1;
+
+                    if (send_type == 1)
+                    {
+                        result = GetCorrectResult(SelriVikCorrect.correctpath, fanganword, true);
+                    }
+                    else
+                    {
+                        result = GetCorrectResult(fanganword);
+                    }
+                    if (result == "" || result == null || !result.Contains("error_word"))
+                    {
+                        completes = completes + current_mul_line + ",";
+                        UpdateProgressFrm();
+                        continue;
+                    }
+                    if (SelriVikCorrect.thread_exit || !MarkCorrectResult(result, psg_start, psg_str, current_mul_line))
+                    {
+                        break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    completes = completes + current_mul_line + ",";
+                }
+                UpdateProgressFrm();
+            }
+        }
+
+        public static void SelriVikCorrectPassageSymByHttp()
+        {
+            string fanganword = "";
+            string result;
+            int current_mul_line = 0;
+            string psg_str;
+            int psg_start;
+            while (true)
+            {
+                try
+                {
+                    lock (lockobject)
+                    {
+                        fanganword = "";
+                        sym_mul_line++;
+                        if (sym_mul_line > sym_correct_sentences_num || SelriVikCorrect.thread_exit)
+                        {
+                            break;
+                        }
+                        current_mul_line = sym_mul_line;
+                        string current_strict_degree = "l";
+                        if (SelriVikCorrect.checklevel == 4)
+                        {
+                            current_strict_degree = "h";
+                        }
+                        psg_str = correct_paragrah[current_mul_line - 1].text;
+                        psg_start = correct_paragrah[current_mul_line - 1].start;
+
+                        fanganword = "sym&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(TrimSpecialWord(psg_str, true)) + "&domains=ALL&strict_degree=" + current_strict_degree + "&token=" + SelriVikCorrect.token;
+
+                        userid = SelriVikCorrect.username;
+                    }
+                    count_juzi += 1;
+
+                    result = GetCorrectResult(SelriVikCorrect.correctpath, fanganword, true);
+
+                    if (result == "" || result == null || !result.Contains("error_word"))
+                    {
+                        UpdateProgressFrm();
+                        continue;
+                    }
+                    if (SelriVikCorrect.thread_exit || !MarkCorrectResult(result, psg_start, psg_str, current_mul_line))
+                    {
+                        break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    completes = completes + current_mul_line + ",";
+                }
+                UpdateProgressFrm();
+            }
+        }
+
+        /// <summary>
+        /// Marks each error of a reply in the document, from the start of its unit: a bookmark
+        /// highlighted yellow, whose name and value go into correct_result. False when the run is
+        /// cancelled.
+        /// </summary>
+        private static bool MarkCorrectResult(string result, int psg_start, string psg_str, int current_mul_line)
+        {
+            JavaScriptSerializer serializer = new JavaScriptSerializer();
+            lock (lockobject)
+            {
+                if (SelriVikCorrect.thread_exit)
+                {
+                    return false;
+                }
+                foreach (Result.CorrectResult info in serializer.Deserialize<List<Result.CorrectResult>>(result))
+                {
+                    if (SelriVikCorrect.thread_exit)
+                    {
+                        return false;
+                    }
+                    if (info.error_word.Trim() == "")
+                    {
+                        continue;
+                    }
+                    count_err = count_err + 1;
+                    completes = completes + current_mul_line + ",";
+                    ProComplete.errorCounter++;
+                    string kind;
+                    if (info.type.Contains("敏感词"))
+                    {
+                        kind = "敏感词";
+                        specialword++;
+                    }
+                    else if (float.Parse(info.confidence) > 0.85)
+                    {
+                        kind = "错词";
+                        wrongword++;
+                    }
+                    else if (float.Parse(info.confidence) > 0.6)
+                    {
+                        kind = "疑词";
+                        alertword++;
+                    }
+                    else
+                    {
+                        continue;
+                    }
+                    UpdateProgressErrorTypeList(kind);
+                    object unit_start = psg_start;
+                    SelriVikCorrect.wpsapp.ActiveDocument.Range(ref unit_start, ref unit_start).Select();
+                    if (!SelectErrorWordsByText(info.error_word, info.offset))
+                    {
+                        continue;
+                    }
+                    string name = "TermCorrect" + System.Guid.NewGuid().ToString() + SelriVikCorrect.wpsapp.Selection.Start.ToString();
+                    object mark = SelriVikCorrect.wpsapp.Selection.Range;
+                    SelriVikCorrect.wpsapp.ActiveDocument.Bookmarks.Add(name, ref mark);
+                    SelriVikCorrect.wpsapp.Selection.Range.HighlightColorIndex = WdColorIndex.wdYellow;
+                    correct_result.Add(name, "1," + info.right_word + "," + info.type + "," + kind + "," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                }
+            }
+            return true;
+        }
         public static bool SelectErrorWordsByText(string er_w, int M_R)
         {
            

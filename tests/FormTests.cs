@@ -1,0 +1,112 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using TermCorrectWPS;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Tests
+{
+    public class FormTests
+    {
+        [Fact]
+        public void SubjectSetting_ListsFromDesignerServerOrConfig_AndKeepsAtMostThree()
+        {
+            int count = 0;
+            string[] names = null;
+            foreach (string source in new[] { "0", "2", "1" })
+            {
+                names = null;
+                var host = Host.Open(Host.Sample, true, "sci_type=" + source);
+                using (var dialogs = new Dialogs(form =>
+                {
+                    if (!(form is SciSettingForm))
+                        return false;
+                    TreeView tree = Dialogs.All(form).OfType<TreeView>().Single();
+                    if (names != null)
+                    {
+                        Dialogs.Click(form, "确定");
+                        return true;
+                    }
+                    count = tree.Nodes.Count;
+                    names = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                    // Later, as the fourth check's message box has to be answered by the next tick.
+                    form.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        foreach (TreeNode node in tree.Nodes)
+                            node.Checked = true;
+                    }));
+                    return false;
+                }))
+                {
+                    host.Press("学科设置");
+                    Assert.Equal("最多只能选择3个学科！", dialogs.Messages.First());
+                }
+                Assert.Equal(source == "0" ? 22 : source == "2" ? 4 : 5, count);
+            }
+            Assert.Equal("政治、法律", names[1]);
+            Assert.Equal("A','D','F", SelriVikCorrectHttp.GetDocCustomProperty("domain"));
+        }
+
+        [Fact]
+        public void Elements_FillTheTemplatesBookmarks_ComeBack_AndCancelDropsEdits()
+        {
+            var host = Host.Open(File.ReadAllText(Host.Dir + "公文模板.txt"));
+            string[] values = { "num=000001", "secret=机密★20年", "send_dep=XX公司文件", "send_num=XX〔2026〕1号", "signature=张三,李四",
+                "title=关于XXX的通知", "main_dep=各部门", "copy_dep=A公司,B公司", "print_dep=XX公司办公室", "print_date=2026年12月13日" };
+            using (new Dialogs(form =>
+            {
+                if (!(form is ElementFrm))
+                    return false;
+                Elements elements = (Elements)Dialogs.All(form).OfType<TabbedPropertyGrid>().Single().SelectedObject;
+                Assert.Equal(11, elements.Count);
+                foreach (string value in values)
+                    elements.Find(e => e.Id == value.Split('=')[0]).Value = value.Split('=')[1];
+                Dialogs.Click(form, "确定");
+                return true;
+            }))
+            {
+                host.Press("公文要素");
+            }
+            Word.Bookmarks marks = host.App.ActiveDocument.Bookmarks;
+            Assert.Equal("000001\r\n机密★20年", marks["header"].Range.Text);
+            Assert.Equal("XX〔2026〕1号", marks["send_num"].Range.Text);
+            Assert.Equal("签发人：张三，李四", marks["signature"].Range.Text);
+            Assert.Equal("关于XXX的通知", marks["title"].Range.Text);
+            Assert.Equal("抄送：A公司，B公司。", marks["copy_dep"].Range.Text);
+            Assert.Equal("XX公司办公室", marks["print_dep"].Range.Text);
+            Assert.Equal("2026年12月13日印发", marks["print_date"].Range.Text);
+            Assert.Equal("000001 ", SelriVikCorrectHttp.GetDocCustomProperty("num"));
+
+            using (new Dialogs(form =>
+            {
+                if (!(form is ElementFrm))
+                    return false;
+                Elements elements = (Elements)Dialogs.All(form).OfType<TabbedPropertyGrid>().Single().SelectedObject;
+                Assert.Equal("张三,李四", elements.Find(e => e.Id == "signature").Value);
+                elements.Find(e => e.Id == "title").Value = "改过的标题";
+                Dialogs.Click(form, "取消");
+                return true;
+            }))
+            {
+                host.Press("公文要素");
+            }
+            Assert.Equal("关于XXX的通知", marks["title"].Range.Text);
+            Assert.Equal("关于XXX的通知 ", SelriVikCorrectHttp.GetDocCustomProperty("title"));
+        }
+
+        [Fact]
+        public void ColorComboBox_ReadsNamesAndRgb_AndReusesRedForMissingParts()
+        {
+            var box = new ColorComboBox();
+            box.Items.AddRange(new object[] { "Red", "0,128,255", "128," });
+            box.SelectedIndex = 0;
+            Assert.Equal(Color.Red.ToArgb(), box.SelectedColor.ToArgb());
+            box.SelectedIndex = 1;
+            Assert.Equal(Color.FromArgb(0, 128, 255), box.SelectedColor);
+            box.SelectedIndex = 2;
+            Assert.Equal(Color.FromArgb(128, 128, 128), box.SelectedColor);
+        }
+    }
+}
