@@ -81,6 +81,8 @@ namespace WpsHost
         {
             Word.Document doc = App.ActiveDocument;
             page.Text = doc.Content.Text.Replace('\r', '\n');
+            page.SelectAll();
+            page.SelectionColor = page.ForeColor;
             for (int i = 0; i < page.TextLength; i++)
             {
                 if (doc.Range(i, i + 1).HighlightColorIndex != Word.WdColorIndex.wdNoHighlight)

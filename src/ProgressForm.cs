@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace TermCorrectWPS
@@ -22,6 +24,12 @@ namespace TermCorrectWPS
         private void button1_Click(object sender, EventArgs e)
         {
             SelriVikCorrect.thread_exit = true;
+            // The workers report their last request through this form, so it closes after them.
+            while (SelriVikCorrect.selrivikthread.Any(t => t.IsAlive))
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
             Close();
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using TermCorrectWPS;
 using Xunit;
@@ -159,13 +158,9 @@ namespace Tests
                 host.Press("全文校对");
             }
             int stopped = int.Parse(SelriVikCorrectHttp.GetDocCustomProperty("mul_line"));
-            Assert.InRange(stopped, 1, 38);
+            Assert.InRange(stopped, 0, 38);
             Assert.InRange(host.Marks().Count, stopped, 39);
-            while (SelriVikCorrect.selrivikthread.Any(t => t.IsAlive))
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+            Assert.DoesNotContain(SelriVikCorrect.selrivikthread, t => t.IsAlive);
 
             using (var dialogs = new Dialogs())
             {

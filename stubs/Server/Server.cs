@@ -67,8 +67,15 @@ namespace TermCorrectServer
                 context.Response.StatusCode = 404;
             byte[] body = Encoding.UTF8.GetBytes(reply ?? "not found");
             context.Response.ContentType = "application/json; charset=utf-8";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
+            try
+            {
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception ex) when (ex is IOException || ex is HttpListenerException)
+            {
+                // The client has gone.
+            }
         }
 
         /// <summary>The URL's query, and for a POST the add-in's {key:"value",…} body with URL-encoded values, gzip-compressed or not.</summary>
