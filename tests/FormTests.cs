@@ -77,6 +77,7 @@ namespace Tests
             Assert.Equal("抄送：A公司，B公司。", marks["copy_dep"].Range.Text);
             Assert.Equal("XX公司办公室", marks["print_dep"].Range.Text);
             Assert.Equal("2026年12月13日印发", marks["print_date"].Range.Text);
+            Assert.StartsWith("000001\r\n机密★20年\rXX公司文件\rXX〔2026〕1号        签发人：张三，李四\r\r关于XXX的通知\r各部门：\r", host.App.ActiveDocument.Content.Text);
             Assert.Equal("000001 ", SelriVikCorrectHttp.GetDocCustomProperty("num"));
 
             using (new Dialogs(form =>

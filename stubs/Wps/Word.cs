@@ -43,18 +43,20 @@ namespace Microsoft.Office.Interop.Word
         public Document Open(string FileName)
         {
             Document doc = new Document(FileName);
+            List<Bookmark> marks = new List<Bookmark>();
             foreach (string line in File.ReadAllLines(FileName, Encoding.UTF8))
             {
                 foreach (string part in Regex.Split(line, @"(\{\{\w+\}\})"))
                 {
                     Match m = Regex.Match(part, @"^\{\{(\w+)\}\}$");
                     if (m.Success)
-                        doc.Marks.Add(new Bookmark(doc, m.Groups[1].Value, doc.Length, doc.Length));
+                        marks.Add(new Bookmark(doc, m.Groups[1].Value, doc.Length, doc.Length));
                     else
                         doc.Insert(part);
                 }
                 doc.Insert("\r");
             }
+            doc.Marks.AddRange(marks);
             open.Add(doc);
             return doc;
         }
