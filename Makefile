@@ -4,9 +4,8 @@ PORT = 8039
 XUNIT = $(HOME)/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 export MONO_IOMAP = all
 
+# The tests reference the add-in, the stand-ins and the host, so this builds them all.
 build: stubs/libkernel32.so
-	dotnet build -nologo -v q stubs/Server/Server.csproj
-	dotnet build -nologo -v q example/WpsHost.csproj
 	dotnet build -nologo -v q tests/Tests.csproj
 
 stubs/libkernel32.so: stubs/kernel32.c

@@ -61,7 +61,7 @@ namespace WpsHost
         }
 
         /// <summary>The document's text, each bookmark as name=text and each custom property as name=value.</summary>
-        public string Print()
+        private string Print()
         {
             Word.Document doc = App.ActiveDocument;
             StringBuilder s = new StringBuilder("==== " + doc.Name + " ====\n" + doc.Content.Text.Replace('\r', '\n'));

@@ -354,8 +354,6 @@ namespace Microsoft.Office.Interop.Word
             this.filter = filter;
         }
 
-        public int Count { get { return List().Count; } }
-
         public Bookmark this[object Index]
         {
             get { return List().First(b => b.Name == (string)Index); }
