@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -17,11 +18,21 @@ namespace TermCorrectWPS
             parent = form;
         }
 
-        protected override bool ProcessDialogKey(Keys keyData)
+        /// <summary>
+        /// Tab is taken here, before the grid's own view uses it up in ProcessDialogKey. Its value
+        /// editor keeps typed text only on Return, so that text is committed before the selection moves.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if ((keyData & Keys.KeyCode) != Keys.Tab || (keyData & (Keys.Control | Keys.Alt)) != 0 || SelectedGridItem == null)
             {
-                return base.ProcessDialogKey(keyData);
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
+            PropertyDescriptor property = SelectedGridItem.PropertyDescriptor;
+            Control editor = FromHandle(msg.HWnd);
+            if (editor is TextBoxBase && property != null && !property.IsReadOnly)
+            {
+                property.SetValue(SelectedObject, property.Converter.ConvertFromString(editor.Text));
             }
             bool forward = (keyData & Keys.Shift) == 0;
             GridItem root = SelectedGridItem;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -53,32 +55,53 @@ namespace Tests
         public void Elements_FillTheTemplatesBookmarks_ComeBack_AndCancelDropsEdits()
         {
             var host = Host.Open(File.ReadAllText(Host.Dir + "公文模板.txt"));
-            string[] values = { "num=000001", "secret=机密★20年", "send_dep=XX公司文件", "send_num=XX〔2026〕1号", "signature=张三,李四",
-                "title=关于XXX的通知", "main_dep=各部门", "copy_dep=A公司,B公司", "print_dep=XX公司办公室", "print_date=2026年12月13日" };
+            string[] values = { "secret=机密★20年", "send_dep=XX公司文件", "signature=张三,李四",
+                "title=关于XXX的通知", "main_dep=各部门", "print_dep=XX公司办公室", "print_date=2026年12月13日" };
+            // Typed as on the keyboard: 份号, Tab to 发文字号 below it and Shift+Tab back; then Tab
+            // down to the last row, 抄送机关, and past it to the buttons.
+            string[] keys = { "type 000002\nkey Tab\ntype \"No 7\"\nkey shift+Tab", "key --repeat 10 Tab\ntype A,B\nkey Tab" };
+            var focused = new List<string>();
+            Process typing = null;
+            int ticks = 0;
             using (new Dialogs(form =>
             {
                 if (!(form is ElementFrm))
                     return false;
-                Elements elements = (Elements)Dialogs.All(form).OfType<TabbedPropertyGrid>().Single().SelectedObject;
-                Assert.Equal(11, elements.Count);
-                foreach (string value in values)
-                    elements.Find(e => e.Id == value.Split('=')[0]).Value = value.Split('=')[1];
-                Dialogs.Click(form, "确定");
-                return true;
+                TabbedPropertyGrid grid = Dialogs.All(form).OfType<TabbedPropertyGrid>().Single();
+                if (typing == null)
+                {
+                    Elements elements = (Elements)grid.SelectedObject;
+                    Assert.Equal(11, elements.Count);
+                    foreach (string value in values)
+                        elements.Find(e => e.Id == value.Split('=')[0]).Value = value.Split('=')[1];
+                    Dialogs.All(grid).OfType<TextBox>().Single().Focus();
+                }
+                else if (!typing.HasExited || ++ticks % 10 != 0)
+                    return false;
+                else
+                    focused.Add(form.ActiveControl == grid ? grid.SelectedGridItem.Label : form.ActiveControl.Text);
+                if (focused.Count == keys.Length)
+                {
+                    Dialogs.Click(form, "确定");
+                    return true;
+                }
+                typing = Host.Type(form, keys[focused.Count]);
+                return false;
             }))
             {
                 host.Press("公文要素");
             }
+            Assert.Equal(new[] { "份号", "确  定" }, focused);
             Word.Bookmarks marks = host.App.ActiveDocument.Bookmarks;
-            Assert.Equal("000001\r\n机密★20年", marks["header"].Range.Text);
-            Assert.Equal("XX〔2026〕1号", marks["send_num"].Range.Text);
+            Assert.Equal("000002\r\n机密★20年", marks["header"].Range.Text);
+            Assert.Equal("No 7", marks["send_num"].Range.Text);
             Assert.Equal("签发人：张三，李四", marks["signature"].Range.Text);
             Assert.Equal("关于XXX的通知", marks["title"].Range.Text);
-            Assert.Equal("抄送：A公司，B公司。", marks["copy_dep"].Range.Text);
+            Assert.Equal("抄送：A，B。", marks["copy_dep"].Range.Text);
             Assert.Equal("XX公司办公室", marks["print_dep"].Range.Text);
             Assert.Equal("2026年12月13日印发", marks["print_date"].Range.Text);
-            Assert.StartsWith("000001\r\n机密★20年\rXX公司文件\rXX〔2026〕1号        签发人：张三，李四\r\r关于XXX的通知\r各部门：\r", host.App.ActiveDocument.Content.Text);
-            Assert.Equal("000001 ", SelriVikCorrectHttp.GetDocCustomProperty("num"));
+            Assert.StartsWith("000002\r\n机密★20年\rXX公司文件\rNo 7        签发人：张三，李四\r\r关于XXX的通知\r各部门：\r", host.App.ActiveDocument.Content.Text);
+            Assert.Equal("000002 ", SelriVikCorrectHttp.GetDocCustomProperty("num"));
 
             using (new Dialogs(form =>
             {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -63,6 +65,16 @@ namespace Tests
         public static void Select(this HostForm host, int start, int end)
         {
             host.App.ActiveDocument.Range(start, end).Select();
+        }
+
+        /// <summary>Starts typing on the display as the keyboard does, over the form: xdotool's commands, one a line.</summary>
+        public static Process Type(Form form, string keys)
+        {
+            Point centre = form.PointToScreen(new Point(form.ClientSize.Width / 2, form.ClientSize.Height / 2));
+            Process xdotool = Process.Start(new ProcessStartInfo("xdotool", "-") { UseShellExecute = false, RedirectStandardInput = true });
+            xdotool.StandardInput.Write("mousemove " + centre.X + " " + centre.Y + "\n" + keys + "\n");
+            xdotool.StandardInput.Close();
+            return xdotool;
         }
     }
 
