@@ -144,8 +144,8 @@ namespace TermCorrectWPS
             string title = ((string)ec.Find(e7 => e7.Id == "title").Value).Trim();
             string main_dep = ((string)ec.Find(e8 => e8.Id == "main_dep").Value).Trim();
             // Half-width commas become full-width ones and the text is wrapped, so "A,B" becomes
-            // "抄送：A，B。".
-            string copy_dep = "抄送：" + ((string)ec.Find(e9 => e9.Id == "copy_dep").Value).Trim().Replace(",", "，") + "。";
+            // "抄送：A，B。"; an empty field stays empty.
+            string copy_dep = ((string)ec.Find(e9 => e9.Id == "copy_dep").Value).Trim().Replace(",", "，");
             string print_dep = ((string)ec.Find(e10 => e10.Id == "print_dep").Value).Trim();
             string print_date = ((string)ec.Find(e11 => e11.Id == "print_date").Value).Trim();
             string header = num;
@@ -166,7 +166,7 @@ namespace TermCorrectWPS
             SetSignature(signature, send_num);
             SetBookMarkText("title", title);
             SetBookMarkText("main_dep",main_dep);
-            SetBookMarkText("copy_dep", copy_dep);
+            SetBookMarkText("copy_dep", copy_dep == "" ? "" : "抄送：" + copy_dep + "。");
             SetPrintInformation(print_dep,print_date);
             Word.Document doc = SelriVikCorrect.wpsapp.ActiveDocument;
             doc.Range(1, 1).Select();

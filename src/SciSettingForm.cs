@@ -170,6 +170,8 @@ namespace TermCorrectWPS
             AutoJudegedDomain2Freqs.Clear();
             SciSettinStr = "";
 
+            // The workers report to the progress form from their first request on, so it comes first.
+            progressfrm = new ProgressForm(judeg_num);
             Thread[] myThread = new Thread[t_count];
             for (int i = 0; i < t_count; i++)
             {
@@ -177,7 +179,6 @@ namespace TermCorrectWPS
                 myThread[i].Start();
                 SelriVikCorrect.selrivikthread.Add(myThread[i]);
             }
-            progressfrm = new ProgressForm(judeg_num);
             // ShowDialog blocks until UpdateProgressFrm closes the form at the maximum, so the
             // weights are read only after that.
             progressfrm.ShowDialog();

@@ -43,6 +43,8 @@ namespace TermCorrectWPS
         private static bool mColorConfigFlag = false;
         private static int mul_line;
         private static string completes = "";
+        // Set when a correction request fails, so that the run says so instead of finding nothing.
+        private static bool request_failed;
         public static int split_type;
         public static int send_type;
         public static WdColorIndex mBackColor = WdColorIndex.wdBlack;
@@ -188,6 +190,7 @@ namespace TermCorrectWPS
             }
             catch (Exception)
             {
+                request_failed = true;
             }
             return str_result;
         }
@@ -242,7 +245,7 @@ namespace TermCorrectWPS
             }
             catch
             {
-               
+                request_failed = true;
             }
             finally
             {
@@ -419,7 +422,7 @@ namespace TermCorrectWPS
                 //展示本周更新
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
                 List<Result.MondayUpdateResult> resultlist = serializer.Deserialize<List<Result.MondayUpdateResult>>(result);
-                if (resultlist.Count == 0)
+                if (resultlist == null || resultlist.Count == 0)
                 {
                     return;
                 }
@@ -445,7 +448,7 @@ namespace TermCorrectWPS
             }
             long updatecurrenttime = Convert.ToInt64(tmpstr)/ 86400;
             long currenttime = SelriVikCorrectHttp.GetCurrentTimeUnix()/ 86400;
-            return true;
+            return updatecurrenttime == currenttime;
         }
         
         public static bool IsTokenVaild()
@@ -650,6 +653,7 @@ namespace TermCorrectWPS
             count_juzi = 0;
             count_zishu = 0;
             completes = "";
+            request_failed = false;
             sym_mul_line = 0;
             fastmode = SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "fastmode").Trim();
             DateTime dt = DateTime.Now;
@@ -753,6 +757,10 @@ namespace TermCorrectWPS
             {
                 GetAllSentences(correcttype, split_type);
                 correct_sentences_num = correct_sentence.Count;
+                if (correct_sentences_num == 0)
+                {
+                    return;
+                }
                 Result.WpsSentence tmp=correct_sentence.Last();
                 word_count = tmp.start + tmp.text.Length;
             }
@@ -913,6 +921,10 @@ namespace TermCorrectWPS
                 
             }
             progressfrm.ShowDialog();
+            if (request_failed)
+            {
+                System.Windows.Forms.MessageBox.Show("无法连接到云服务,请检查网络！", SelriVikCorrect.msgboxtitle);
+            }
             if (SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "export_mode") == "3")
             {
                 GetAllHttpList();
@@ -934,7 +946,7 @@ namespace TermCorrectWPS
                 int mul_line_tm = correct_sentences_num;
                 for (int i = start_line; i < correct_sentences_num; i++)
                 {
-                    if (!completes.Contains(i.ToString()+","))
+                    if (!("," + completes).Contains("," + i.ToString() + ","))
                     {
                         mul_line_tm = i - 1;
                         break;
@@ -960,7 +972,7 @@ namespace TermCorrectWPS
             {
                 SaveJsonReport();
             }
-            GetGeneralContent(url_str,"Get");
+            GetGeneralContent(url_str + ProComplete.useSecond + "\"}","Get");
             Word.Document doc = SelriVikCorrect.wpsapp.ActiveDocument;
             object obj1 = select_start; object obj2 = select_start;
             doc.Range(ref obj1, ref obj2).Select();    
@@ -1032,14 +1044,20 @@ namespace TermCorrectWPS
                     correct_log = correct_log + Environment.NewLine + tmpstr + "第" + current_mul_line + "句子得到返回结果:" + psg_str;
                     if (result == "" || result == null || !result.Contains("error_word"))
                     {
-                        completes = completes + current_mul_line + ",";
+                        lock (lockobject)
+                        {
+                            completes = completes + current_mul_line + ",";
+                        }
                         UpdateProgressFrm();
                         continue;
                     }
                  
                     string tmp1 = result.Replace("offset", "sentence_id\":" + correct_sentence[current_mul_line-1].start.ToString() + ",\"text\":\"" + psg_str.Replace("\"", "“") + "\",\"offset");
                   
-                    correct_result_json_str.Add(tmp1, correct_sentence[current_mul_line - 1].start);
+                    lock (lockobject)
+                    {
+                        correct_result_json_str.Add(tmp1, correct_sentence[current_mul_line - 1].start);
+                    }
                     if (SelriVikCorrect.thread_exit)
                     {
                         break;
@@ -1100,7 +1118,10 @@ namespace TermCorrectWPS
                 }
                 catch (Exception ex)
                 {
-                    completes = completes + current_mul_line + ",";
+                    lock (lockobject)
+                    {
+                        completes = completes + current_mul_line + ",";
+                    }
                   
                 }
                 UpdateProgressFrm();
@@ -1161,7 +1182,10 @@ namespace TermCorrectWPS
                         continue;
                     }
                     string tmp1 = result.Replace("offset", "sentence_id\":" + correct_paragrah[current_mul_line - 1].start.ToString() + ",\"text\":\"" + psg_str.Replace("\"", "“") + "\",\"offset");
-                    correct_result_json_str.Add(tmp1, correct_paragrah[current_mul_line - 1].start);
+                    lock (lockobject)
+                    {
+                        correct_result_json_str.Add(tmp1, correct_paragrah[current_mul_line - 1].start);
+                    }
                     if (SelriVikCorrect.thread_exit)
                     {
                         break;
@@ -1197,20 +1221,20 @@ namespace TermCorrectWPS
                                 newGUID_str = System.Guid.NewGuid().ToString();
                                 if (info.type.Contains("敏感词"))
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + SelriVikCorrect.wpsapp.Selection.Start.ToString(), "1," + info.right_word + "," + info.type + ",敏感词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",敏感词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     specialword++;
                                     UpdateProgressErrorTypeList("敏感词");
                                 }
                                 else if (float.Parse(info.confidence) > 0.85)
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + SelriVikCorrect.wpsapp.Selection.Start.ToString(), "1," + info.right_word + "," + info.type + ",错词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",错词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     UpdateProgressErrorTypeList("错词");
                                     wrongword++;
 
                                 }
                                 else if (float.Parse(info.confidence) <= 0.85 && float.Parse(info.confidence) > 0.6)
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + SelriVikCorrect.wpsapp.Selection.Start.ToString(), "1," + info.right_word + "," + info.type + ",疑词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",疑词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     alertword++;
                                     UpdateProgressErrorTypeList("疑词");
                                 }
@@ -1226,7 +1250,10 @@ namespace TermCorrectWPS
                 }
                 catch (Exception ex)
                 {
-                    completes = completes + current_mul_line + ",";
+                    lock (lockobject)
+                    {
+                        completes = completes + current_mul_line + ",";
+                    }
 
                 }
                 UpdateProgressFrm();
@@ -1284,7 +1311,10 @@ namespace TermCorrectWPS
                     }
                     if (result == "" || result == null || !result.Contains("error_word"))
                     {
-                        completes = completes + current_mul_line + ",";
+                        lock (lockobject)
+                        {
+                            completes = completes + current_mul_line + ",";
+                        }
                         UpdateProgressFrm();
                         continue;
                     }
@@ -1295,7 +1325,10 @@ namespace TermCorrectWPS
                 }
                 catch (Exception ex)
                 {
-                    completes = completes + current_mul_line + ",";
+                    lock (lockobject)
+                    {
+                        completes = completes + current_mul_line + ",";
+                    }
                 }
                 UpdateProgressFrm();
             }
@@ -1349,7 +1382,10 @@ namespace TermCorrectWPS
                 }
                 catch (Exception ex)
                 {
-                    completes = completes + current_mul_line + ",";
+                    lock (lockobject)
+                    {
+                        completes = completes + current_mul_line + ",";
+                    }
                 }
                 UpdateProgressFrm();
             }
@@ -1525,7 +1561,7 @@ namespace TermCorrectWPS
             string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str+"&token="+SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
-            outmsg = resultarray.msg;
+            outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
             if (outmsg.Trim()== "SUCCESS")
             {
                 return true;
@@ -1539,8 +1575,8 @@ namespace TermCorrectWPS
             string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
-            outmsg = resultarray.msg;
-            if (resultarray.msg.Trim() == "SUCCESS")
+            outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
+            if (outmsg.Trim() == "SUCCESS")
             {
                 return true;
             }
@@ -1555,8 +1591,8 @@ namespace TermCorrectWPS
             string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
-            outmsg = resultarray.msg;
-            if (resultarray.msg.Trim() == "SUCCESS")
+            outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
+            if (outmsg.Trim() == "SUCCESS")
             {
                 return true;
             }
@@ -1570,8 +1606,8 @@ namespace TermCorrectWPS
             string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
-            outmsg = resultarray.msg;
-            if (resultarray.msg.Trim() == "SUCCESS")
+            outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
+            if (outmsg.Trim() == "SUCCESS")
             {
                 return true;
             }
@@ -1600,7 +1636,7 @@ namespace TermCorrectWPS
                     is_ok = false;
                 }
             }
-            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + righword + "&sentence=" + context_str);
+            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(righword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -1650,7 +1686,7 @@ namespace TermCorrectWPS
             
 
 
-            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + righword + "&sentence=" + context_str);
+            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(righword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -1706,7 +1742,7 @@ namespace TermCorrectWPS
                 }
             }
 
-            string addr_s = GetCorrectResult("add_wrong_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&wrong_word="+wrongword+"&right_word=" + rightword + "&sentence=" + context_str);
+            string addr_s = GetCorrectResult("add_wrong_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&wrong_word=" + HttpUtility.UrlEncode(wrongword) + "&right_word=" + HttpUtility.UrlEncode(rightword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -1744,7 +1780,7 @@ namespace TermCorrectWPS
                     is_ok = false;
                 }
             }
-            string addr_s = GetCorrectResult("add_wrong_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&sentence=" + context_str);
+            string addr_s = GetCorrectResult("add_wrong_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&wrong_word=" + HttpUtility.UrlEncode(wrongword) + "&right_word=" + HttpUtility.UrlEncode(rightword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -2121,16 +2157,10 @@ namespace TermCorrectWPS
                     Result.WpsSentence item = new Result.WpsSentence();
 
                     item.text = res;
-                    if (correct_sentence.Count == 0)
-                    {
-                        item.start = sp;
-                    }
-                    else
-                    {
-                        item.start = correct_sentence.Last().start + correct_sentence.Last().text.Length +1;
-                    }
+                    item.start = sp;
                     correct_sentence.Add(item);
                 }
+                sp = sp + res.Length + 1;
             }
            
         }
@@ -2159,16 +2189,10 @@ namespace TermCorrectWPS
                     Result.WpsSentence item = new Result.WpsSentence();
 
                     item.text = res;
-                    if (correct_paragrah.Count == 0)
-                    {
-                        item.start = sp;
-                    }
-                    else
-                    {
-                         item.start = correct_paragrah.Last().start + correct_paragrah.Last().text.Length+1;
-                    }
+                    item.start = sp;
                     correct_paragrah.Add(item);                   
                 }
+                sp = sp + res.Length + 1;
             }
         }
 
@@ -2196,7 +2220,7 @@ namespace TermCorrectWPS
             }
             chinesename = chinesename.Split(new char[] {'.' })[0];
 
-            FileStream fs1 = new FileStream(SelriVikCorrect.wpsapp.ActiveDocument.FullName.Substring(0,SelriVikCorrect.wpsapp.ActiveDocument.FullName.LastIndexOf("."))+"_Json报告.Json", FileMode.Create, FileAccess.Write);
+            FileStream fs1 = new FileStream(Path.ChangeExtension(SelriVikCorrect.wpsapp.ActiveDocument.FullName, null) + "_Json报告.Json", FileMode.Create, FileAccess.Write);
             StreamWriter sw = new StreamWriter(fs1, System.Text.Encoding.Default);
             sw.WriteLine("{\"id\":\"" + chinesename + "\"," + Environment.NewLine + "\"article_content\":\"" + TrimSpecialWord(SelriVikCorrect.wpsapp.ActiveDocument.Content.Text).Replace("\"","“") + "\"," + Environment.NewLine + "\"wrong_info\":[" + TrimSpecialWord(tmpstr) + "]}");
             sw.Close();

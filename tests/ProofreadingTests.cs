@@ -38,6 +38,12 @@ namespace Tests
             Assert.Equal(SelriVikCorrect.token, SelriVikCorrectHttp.IniReadValue(Host.Dir + "UITermsetting.ini", "SelriVikCorrect", "token"));
             Assert.Equal("demo", SelriVikCorrectHttp.IniReadValue(Host.Dir + "UITermsetting.ini", "SelriVikCorrect", "username"));
             Assert.Empty(host.Marks());
+
+            // The Monday notice counts as shown on the day it was shown, not a week later.
+            Host.Set("updateshowtime", (SelriVikCorrectHttp.GetCurrentTimeUnix() - 7 * 86400).ToString());
+            Assert.False(SelriVikCorrectHttp.hasShowedUpdate());
+            Host.Set("updateshowtime", SelriVikCorrectHttp.GetCurrentTimeUnix().ToString());
+            Assert.True(SelriVikCorrectHttp.hasShowedUpdate());
         }
 
         [Fact]
@@ -58,6 +64,15 @@ namespace Tests
             Word.Bookmark sensitive = doc.Bookmarks.Cast<Word.Bookmark>().Single(b => b.Range.Text == "绝密文件");
             Assert.Equal("1,（涉密内容）,涉密敏感词,敏感词,敏感内容,@#@绝密文件@#@有人在论坛发贴讨论绝密文件,请立即删除!", SelriVikCorrectHttp.GetDocCustomProperty(sensitive.Name));
             Assert.Equal(" ", SelriVikCorrectHttp.GetDocCustomProperty("mul_line"));
+
+            host = Host.Open(Host.Sample);
+            SelriVikCorrect.correctpath = "http://127.0.0.1:1";
+            using (var dialogs = new Dialogs())
+            {
+                host.Press("全文校对");
+                Assert.Equal(new[] { "无法连接到云服务,请检查网络！" }, dialogs.Messages);
+            }
+            Assert.Empty(host.Marks());
         }
 
         [Fact]
@@ -117,6 +132,27 @@ namespace Tests
             Assert.Contains("\"article_content\":\"关于按装新系统的通知\"", report);
             Assert.Contains("\"wrong_info\":[{\"sentence_id\":0,\"text\":\"关于按装新系统的通知\",\"offset\":2,\"error_word\":\"按装\",\"right_word\":\"安装\"", report);
             Assert.StartsWith("[{\"sentence_id\":0,", Clipboard.GetText());
+
+            // An empty paragraph and an empty sentence still move the starts on; a document with
+            // no extension, opened here after Host.Open has set up and logged in, keeps its whole name.
+            string text = "关于通知\n\n好了。。再按装一次,好吗\n";
+            Host.Open(text, true, "fastmode=1", "splittype=2");
+            doc = Path.Combine(Path.GetTempPath(), "tc-" + Guid.NewGuid().ToString("N"));
+            File.WriteAllText(doc, text);
+            using (new Dialogs())
+            {
+                new WpsHost.HostForm(doc).Press("全文校对");
+            }
+            report = File.ReadAllText(doc + "_Json报告.Json");
+            Assert.Contains("{\"sentence_id\":10,\"text\":\"再按装一次,好吗\",\"offset\":1,\"error_word\":\"按装\"", report);
+            Assert.Contains("{\"sentence_id\":6,\"text\":\"好了。。再按装一次,好吗\",\"offset\":9,\"error_word\":\",\"", report);
+
+            host = Host.Open("", true, "fastmode=1");
+            using (var dialogs = new Dialogs())
+            {
+                host.Press("全文校对");
+                Assert.Empty(dialogs.Summaries);
+            }
         }
 
         [Fact]
@@ -171,6 +207,23 @@ namespace Tests
             var paragraphs = host.App.ActiveDocument.Paragraphs;
             Assert.All(Enumerable.Range(1, 40), i => Assert.Contains(host.Marks(), m => m.EndsWith(":按装")
                 && int.Parse(m.Split(':')[0]) >= paragraphs[i].Range.Start && int.Parse(m.Split(':')[0]) < paragraphs[i].Range.End));
+
+            // Cancelled before any reply: the replies without errors come in and complete
+            // paragraphs 2 to 16, while paragraph 1's, with an error, is dropped.
+            host = Host.Open("第1段需要按装。\n" + string.Concat(Enumerable.Range(2, 19).Select(i => "第" + i + "段没有问题。\n")), true, "symcorrect=0");
+            TermCorrectServer.Server.Delay = 300;
+            using (new Dialogs(form =>
+            {
+                if (!(form is ProgressForm))
+                    return false;
+                Dialogs.Click(form, "取消");
+                return true;
+            }))
+            {
+                host.Press("全文校对");
+            }
+            Assert.Empty(host.Marks());
+            Assert.Equal("0", SelriVikCorrectHttp.GetDocCustomProperty("mul_line"));
         }
 
         [Fact]
@@ -216,6 +269,10 @@ namespace Tests
                 host.Select(0, 0);
                 host.Press("加入错词");
                 Assert.Equal(new[] { "SUCCESS", "SUCCESS", "SUCCESS", "SUCCESS", "正词“按装”不在词库中", "请将光标放在校对标记上！" }, dialogs.Messages);
+                SelriVikCorrect.dic_path = "http://127.0.0.1:1";
+                host.Select(2, 4);
+                host.Press("加入正词");
+                Assert.Equal("无法连接到云服务,请检查网络！", dialogs.Messages.Last());
             }
         }
     }
