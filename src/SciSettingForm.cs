@@ -14,14 +14,14 @@ namespace TermCorrectWPS
 {
     public partial class SciSettingForm : Form
     {
-        private string SciSettinStr = "";
+        private string SciSettingStr = "";
         private DateTime start_time;
-        private Dictionary<string, double> AutoJudegedDomain2Freqs = new Dictionary<string, double>();
+        private Dictionary<string, double> AutoJudgedDomain2Freqs = new Dictionary<string, double>();
         private Object lockobject;
         private int mul_line;
         ProgressForm progressfrm;
         private Word.Sentences sel_sentence;
-        private int judeg_num;
+        private int judge_num;
         public SciSettingForm()
         {
             InitializeComponent();
@@ -145,7 +145,7 @@ namespace TermCorrectWPS
                 if (progressfrm.progressBar1.Value >= progressfrm.progressBar1.Maximum) progressfrm.Close();
             }
         }
-        public void JudegDomainWeb_Mthread()
+        public void JudgeDomainWeb_Mthread()
         {
             mul_line = 0;
             if (SelriVikCorrect.wpsapp.Documents.Count < 1) return;
@@ -155,27 +155,27 @@ namespace TermCorrectWPS
             // 启动批量判断分析进度条
             start_time = DateTime.Now;  //当前时间
             sel_sentence = SelriVikCorrect.wpsapp.ActiveDocument.Sentences;
-            judeg_num = sel_sentence.Count;
+            judge_num = sel_sentence.Count;
 
             // Only the first 100 sentences are sent.
-            if(judeg_num >= 100) judeg_num = 100;
+            if(judge_num >= 100) judge_num = 100;
 
             // Eight workers share the mul_line counter; each runs until the counter passes
-            // judeg_num or thread_exit is set.
+            // judge_num or thread_exit is set.
             int t_count = 8;
             SelriVikCorrect.thread_exit = false;
             SelriVikCorrect.selrivikthread.Clear();
 
             //初始化
-            AutoJudegedDomain2Freqs.Clear();
-            SciSettinStr = "";
+            AutoJudgedDomain2Freqs.Clear();
+            SciSettingStr = "";
 
             // The workers report to the progress form from their first request on, so it comes first.
-            progressfrm = new ProgressForm(judeg_num);
+            progressfrm = new ProgressForm(judge_num);
             Thread[] myThread = new Thread[t_count];
             for (int i = 0; i < t_count; i++)
             {
-                myThread[i] = new Thread(this.JudegDomainWeb);
+                myThread[i] = new Thread(this.JudgeDomainWeb);
                 myThread[i].Start();
                 SelriVikCorrect.selrivikthread.Add(myThread[i]);
             }
@@ -183,8 +183,8 @@ namespace TermCorrectWPS
             // weights are read only after that.
             progressfrm.ShowDialog();
 
-            GetSciSettinStr();
-            LoadDomain(SciSettinStr);
+            GetSciSettingStr();
+            LoadDomain(SciSettingStr);
 
             Word.Document words = SelriVikCorrect.wpsapp.ActiveDocument;
             object muloc = iSelStart;
@@ -194,7 +194,7 @@ namespace TermCorrectWPS
             words.Range(ref muloc, ref muloc1).Select();
         }
 
-        private void JudegDomainWeb()
+        private void JudgeDomainWeb()
         {
             string temp_str = "";
             int i;
@@ -208,9 +208,9 @@ namespace TermCorrectWPS
                     // so the index is copied for the later Select.
                     i = mul_line;
                     // Word collections are 1-based, so incrementing before use gives sentence
-                    // indexes 1 to judeg_num across all workers. Breaking here also releases the
+                    // indexes 1 to judge_num across all workers. Breaking here also releases the
                     // lock.
-                    if (mul_line > judeg_num || SelriVikCorrect.thread_exit) break;
+                    if (mul_line > judge_num || SelriVikCorrect.thread_exit) break;
                     temp_str = "judge_domains&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(sel_sentence[mul_line].Text.Trim());
                 }
 
@@ -239,18 +239,18 @@ namespace TermCorrectWPS
                         }
 
                         System.Web.Script.Serialization.JavaScriptSerializer TempSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                        List<Result.DomainResult> AutoJudegedDomains = TempSerializer.Deserialize<List<Result.DomainResult>>(result_str);
-                        foreach (Result.DomainResult n in AutoJudegedDomains)
+                        List<Result.DomainResult> AutoJudgedDomains = TempSerializer.Deserialize<List<Result.DomainResult>>(result_str);
+                        foreach (Result.DomainResult n in AutoJudgedDomains)
                         {
-                            if (!AutoJudegedDomain2Freqs.ContainsKey(n.domain))
+                            if (!AutoJudgedDomain2Freqs.ContainsKey(n.domain))
                             {
-                                AutoJudegedDomain2Freqs[n.domain] = n.weight;
+                                AutoJudgedDomain2Freqs[n.domain] = n.weight;
                             }
                             else
                             {
                                 // Weights add up across sentences, e.g. a domain returned with 0.4
                                 // and then 0.3 ends at 0.7.
-                                AutoJudegedDomain2Freqs[n.domain] = AutoJudegedDomain2Freqs[n.domain] + n.weight;
+                                AutoJudgedDomain2Freqs[n.domain] = AutoJudgedDomain2Freqs[n.domain] + n.weight;
                             }
                         }
                     }
@@ -265,17 +265,17 @@ namespace TermCorrectWPS
             }
         }
 
-        private void GetSciSettinStr()
+        private void GetSciSettingStr()
         {
-            if (AutoJudegedDomain2Freqs.Count > 0)
+            if (AutoJudgedDomain2Freqs.Count > 0)
             {
-                var keys = from objDic in AutoJudegedDomain2Freqs orderby objDic.Value descending select objDic;
+                var keys = from objDic in AutoJudgedDomain2Freqs orderby objDic.Value descending select objDic;
                 double top1_freq = 0;
                 foreach (KeyValuePair<string, double> kvp in keys)   //权重不低于前一学科的一半则加入设置学科
                 {
                     if (top1_freq == 0)
                     {
-                        SciSettinStr = kvp.Key;
+                        SciSettingStr = kvp.Key;
                     }
                     else
                     {
@@ -283,25 +283,25 @@ namespace TermCorrectWPS
                         // one. Weights 10, 6, 3.5, 1 keep 10 (6 ≥ 5) and 3.5 (≥ 3), then stop at 1
                         // (< 1.75). No limit of three is applied here.
                         if (kvp.Value < top1_freq / 2) break;
-                        SciSettinStr = SciSettinStr + "|" + kvp.Key;
+                        SciSettingStr = SciSettingStr + "|" + kvp.Key;
                     }
                     top1_freq = kvp.Value;
                 }
             }
             else
             {
-                SciSettinStr = "不限领域";
+                SciSettingStr = "不限领域";
             }
-            if (SciSettinStr == "") SciSettinStr = "不限领域";
+            if (SciSettingStr == "") SciSettingStr = "不限领域";
         }
 
         private void button1_Click(object sender, EventArgs e)
         {
-            // The workers lock on this object, so it must exist before JudegDomainWeb_Mthread
+            // The workers lock on this object, so it must exist before JudgeDomainWeb_Mthread
             // starts them.
             lockobject = new Object();
             SelriVikCorrect.sel_mode = false;
-            JudegDomainWeb_Mthread();
+            JudgeDomainWeb_Mthread();
             SelriVikCorrect.sel_mode = true;
         }
 
@@ -321,7 +321,7 @@ namespace TermCorrectWPS
             foreach (TreeNode node in treeView1.Nodes)
             {
                 // Tags are matched as substrings, so both the saved A','D form and the A|D form
-                // from GetSciSettinStr check the right nodes.
+                // from GetSciSettingStr check the right nodes.
                 if (domains_tringstr.Contains(node.Tag.ToString()))
                 {
                     node.Checked = true;

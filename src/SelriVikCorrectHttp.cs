@@ -67,7 +67,7 @@ namespace TermCorrectWPS
         public static Dictionary<string, int> correct_result_json_str;
         public static Dictionary<string, string> correct_result;
         public static List<Result.WpsSentence> correct_sentence = new List<Result.WpsSentence>();
-        public static List<Result.WpsSentence> correct_paragrah = new List<Result.WpsSentence>();
+        public static List<Result.WpsSentence> correct_paragraph = new List<Result.WpsSentence>();
         public static string correct_log = "";
         
         public static void IniWriteValue(string path, string section, string key, string iValue)
@@ -155,7 +155,7 @@ namespace TermCorrectWPS
             });
             thread.Start();
         }
-        public static string GetCorrectResult(string sever_url, string post_date, bool gzip = false)
+        public static string GetCorrectResult(string server_url, string post_date, bool gzip = false)
         {
             string str_result = "";
             post_date = "method=" + post_date;
@@ -163,7 +163,7 @@ namespace TermCorrectWPS
             post_date = "{" + post_date + "\"}";
             try
             {
-                System.Net.HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(sever_url + "/do");
+                System.Net.HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(server_url + "/do");
                 httpWebRequest.Timeout = timeout * 1000; 
                 httpWebRequest.KeepAlive = true;
                 httpWebRequest.Method = "POST";
@@ -377,7 +377,7 @@ namespace TermCorrectWPS
             return false;
         }
 
-        public static string FCGETResuest(string url)
+        public static string FCGETRequest(string url)
         {
             string result = "";
             WebResponse myResponse = null;
@@ -418,7 +418,7 @@ namespace TermCorrectWPS
             if (SelriVikCorrectHttp.isMonday()&&(!hasShowedUpdate()))
             {
               
-                string result = SelriVikCorrectHttp.FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/updateTips?time=" +SelriVikCorrectHttp.GetCurrentTimeUnix());
+                string result = SelriVikCorrectHttp.FCGETRequest(SelriVikCorrect.dic_path + "/shuyutong/updateTips?time=" +SelriVikCorrectHttp.GetCurrentTimeUnix());
                 //展示本周更新
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
                 List<Result.MondayUpdateResult> resultlist = serializer.Deserialize<List<Result.MondayUpdateResult>>(result);
@@ -451,7 +451,7 @@ namespace TermCorrectWPS
             return updatecurrenttime == currenttime;
         }
         
-        public static bool IsTokenVaild()
+        public static bool IsTokenValid()
         {
             string result = SelriVikCorrectHttp.GetGeneralContent("plugInTokenVerification?token=" + SelriVikCorrect.token, "Get");
             if (result != "")
@@ -586,8 +586,8 @@ namespace TermCorrectWPS
             }
             try
             {
-                Office.DocumentProperties docPropertyies = (Office.DocumentProperties)doc.CustomDocumentProperties;
-                return docPropertyies[Propertyname].Value;
+                Office.DocumentProperties docProperties = (Office.DocumentProperties)doc.CustomDocumentProperties;
+                return docProperties[Propertyname].Value;
             }
             catch
             {
@@ -615,29 +615,29 @@ namespace TermCorrectWPS
             {
                 return;
             }
-            Office.DocumentProperties docPropertyies = (Office.DocumentProperties)SelriVikCorrect.wpsapp.ActiveDocument.CustomDocumentProperties;
+            Office.DocumentProperties docProperties = (Office.DocumentProperties)SelriVikCorrect.wpsapp.ActiveDocument.CustomDocumentProperties;
             if (GetDocCustomProperty(PropertyName).Trim() == "")
             {
                 try
                 {
-                    docPropertyies.Add(PropertyName, false, Office.MsoDocProperties.msoPropertyTypeString, PropertyValue, System.Reflection.Missing.Value);
+                    docProperties.Add(PropertyName, false, Office.MsoDocProperties.msoPropertyTypeString, PropertyValue, System.Reflection.Missing.Value);
                 }
                 catch
                 {
-                    docPropertyies[PropertyName].Value = PropertyValue;
+                    docProperties[PropertyName].Value = PropertyValue;
                 }
 
             }
             else
             {
-                docPropertyies[PropertyName].Value = PropertyValue;
+                docProperties[PropertyName].Value = PropertyValue;
             }
         }
 
         public static void CorrectPassage(int correcttype)
         {
 
-            if (!IsTokenVaild())
+            if (!IsTokenValid())
             {
 
                 LoginForm frm = new LoginForm();
@@ -858,8 +858,8 @@ namespace TermCorrectWPS
             if (SelriVikCorrect.correct_type != "1" && SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "symcorrect") == "1")
             {
                 ////标点错误
-                GetAllParagrah(correcttype);
-                sym_correct_sentences_num = correct_paragrah.Count;
+                GetAllParagraph(correcttype);
+                sym_correct_sentences_num = correct_paragraph.Count;
                 progressfrm = new ProgressForm(correct_sentences_num+ sym_correct_sentences_num - mul_line);
             }
             else
@@ -1158,7 +1158,7 @@ namespace TermCorrectWPS
                         {
                             current_strict_degree = "h";
                         }
-                        psg_str = correct_paragrah[current_mul_line - 1].text;
+                        psg_str = correct_paragraph[current_mul_line - 1].text;
 
                         fanganword = "sym&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(TrimSpecialWord(psg_str, true)) + "&domains=ALL&strict_degree=" + current_strict_degree + "&token=" + SelriVikCorrect.token;
 
@@ -1181,10 +1181,10 @@ namespace TermCorrectWPS
                         UpdateProgressFrm();
                         continue;
                     }
-                    string tmp1 = result.Replace("offset", "sentence_id\":" + correct_paragrah[current_mul_line - 1].start.ToString() + ",\"text\":\"" + psg_str.Replace("\"", "“") + "\",\"offset");
+                    string tmp1 = result.Replace("offset", "sentence_id\":" + correct_paragraph[current_mul_line - 1].start.ToString() + ",\"text\":\"" + psg_str.Replace("\"", "“") + "\",\"offset");
                     lock (lockobject)
                     {
-                        correct_result_json_str.Add(tmp1, correct_paragrah[current_mul_line - 1].start);
+                        correct_result_json_str.Add(tmp1, correct_paragraph[current_mul_line - 1].start);
                     }
                     if (SelriVikCorrect.thread_exit)
                     {
@@ -1221,20 +1221,20 @@ namespace TermCorrectWPS
                                 newGUID_str = System.Guid.NewGuid().ToString();
                                 if (info.type.Contains("敏感词"))
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",敏感词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragraph[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",敏感词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     specialword++;
                                     UpdateProgressErrorTypeList("敏感词");
                                 }
                                 else if (float.Parse(info.confidence) > 0.85)
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",错词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragraph[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",错词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     UpdateProgressErrorTypeList("错词");
                                     wrongword++;
 
                                 }
                                 else if (float.Parse(info.confidence) <= 0.85 && float.Parse(info.confidence) > 0.6)
                                 {
-                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragrah[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",疑词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
+                                    correct_result.Add("TermCorrect" + newGUID_str + correct_paragraph[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",疑词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
                                     alertword++;
                                     UpdateProgressErrorTypeList("疑词");
                                 }
@@ -1359,8 +1359,8 @@ namespace TermCorrectWPS
                         {
                             current_strict_degree = "h";
                         }
-                        psg_str = correct_paragrah[current_mul_line - 1].text;
-                        psg_start = correct_paragrah[current_mul_line - 1].start;
+                        psg_str = correct_paragraph[current_mul_line - 1].text;
+                        psg_start = correct_paragraph[current_mul_line - 1].start;
 
                         fanganword = "sym&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&text=" + HttpUtility.UrlEncode(TrimSpecialWord(psg_str, true)) + "&domains=ALL&strict_degree=" + current_strict_degree + "&token=" + SelriVikCorrect.token;
 
@@ -1558,7 +1558,7 @@ namespace TermCorrectWPS
         {
             rightword = HttpUtility.UrlEncode(rightword);
             context_str = HttpUtility.UrlEncode(context_str);
-            string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str+"&token="+SelriVikCorrect.token);
+            string addr = FCGETRequest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str+"&token="+SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
             outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
@@ -1572,7 +1572,7 @@ namespace TermCorrectWPS
         {
             rightword = HttpUtility.UrlEncode(rightword);
             context_str = HttpUtility.UrlEncode(context_str);
-            string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
+            string addr = FCGETRequest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_rightWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
             outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
@@ -1588,7 +1588,7 @@ namespace TermCorrectWPS
             rightword = HttpUtility.UrlEncode(rightword);
             context_str = HttpUtility.UrlEncode(context_str);
             wrongword = HttpUtility.UrlEncode(wrongword);
-            string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
+            string addr = FCGETRequest(SelriVikCorrect.dic_path + "/shuyutong/uploadDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
             outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
@@ -1603,7 +1603,7 @@ namespace TermCorrectWPS
             rightword = HttpUtility.UrlEncode(rightword);
             context_str = HttpUtility.UrlEncode(context_str);
             wrongword = HttpUtility.UrlEncode(wrongword);
-            string addr = FCGETResuest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
+            string addr = FCGETRequest(SelriVikCorrect.dic_path + "/shuyutong/deleteDict_wrongWordsByToken?user_code=" + SelriVikCorrectHttp.userid + "&wrong_word=" + wrongword + "&right_word=" + rightword + "&context=" + context_str + "&token=" + SelriVikCorrect.token);
             JavaScriptSerializer serializer = new JavaScriptSerializer();
             Result.DictResult resultarray = serializer.Deserialize<Result.DictResult>(addr);
             outmsg = resultarray.msg ?? "无法连接到云服务,请检查网络！";
@@ -1614,11 +1614,11 @@ namespace TermCorrectWPS
             return false;
         }
 
-        public static bool AddRightWordEx(string righword, string context_str, bool show_msgbox) 
+        public static bool AddRightWordEx(string rightword, string context_str, bool show_msgbox) 
         {
             Boolean is_ok = true;
             context_str = TrimSpecialWord(context_str);
-            string addr = SelriVikCorrectHttp.GetGeneralContent("uploadDict_rightWords&data={\"user_code\":\"" + SelriVikCorrect.username + "\",\"right_word\":\"" + righword + "\",\"context\":\"" + context_str + "\"}", "Get");
+            string addr = SelriVikCorrectHttp.GetGeneralContent("uploadDict_rightWords&data={\"user_code\":\"" + SelriVikCorrect.username + "\",\"right_word\":\"" + rightword + "\",\"context\":\"" + context_str + "\"}", "Get");
             if (addr.Trim() == "" & show_msgbox)
             {
                 is_ok = false;
@@ -1636,7 +1636,7 @@ namespace TermCorrectWPS
                     is_ok = false;
                 }
             }
-            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(righword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
+            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(rightword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -1648,12 +1648,12 @@ namespace TermCorrectWPS
             return is_ok;
             
         }
-        public static bool AddRightWord(string righword, string context_str, bool show_msgbox)
+        public static bool AddRightWord(string rightword, string context_str, bool show_msgbox)
         {
             Boolean is_ok = true;
             context_str = TrimSpecialWord(context_str);
             
-            string addr = SelriVikCorrectHttp.GetGeneralContent("uploadDict_rightWords&data={\"user_code\":\"" + SelriVikCorrect.username + "\",\"right_word\":\"" + righword + "\",\"context\":\"" + context_str + "\"}", "Get");
+            string addr = SelriVikCorrectHttp.GetGeneralContent("uploadDict_rightWords&data={\"user_code\":\"" + SelriVikCorrect.username + "\",\"right_word\":\"" + rightword + "\",\"context\":\"" + context_str + "\"}", "Get");
             if (addr.Trim() == "" & show_msgbox)
             {
                 System.Windows.Forms.MessageBox.Show("添加失败！", SelriVikCorrect.msgboxtitle);
@@ -1686,7 +1686,7 @@ namespace TermCorrectWPS
             
 
 
-            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(righword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
+            string addr_s = GetCorrectResult("add_right_word&userid=" + HttpUtility.UrlEncode(SelriVikCorrect.username) + "&right_word=" + HttpUtility.UrlEncode(rightword) + "&sentence=" + HttpUtility.UrlEncode(context_str));
             if (addr_s == null || addr_s.Trim() == "" || addr_s.IndexOf("server error") > 0)
                 is_ok = false;
             else
@@ -1903,7 +1903,7 @@ namespace TermCorrectWPS
             }
         }
         //替换特殊字符
-        public static string ReplaceSpecailWord(string instr)
+        public static string ReplaceSpecialWord(string instr)
         {
             instr = instr.Replace(":", "");
             instr = instr.Replace(":", "");
@@ -2049,15 +2049,15 @@ namespace TermCorrectWPS
         {
             http_list.Clear();
 
-            string chexk_str = SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "review");
-            if (chexk_str.Trim() == "")
+            string check_str = SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "review");
+            if (check_str.Trim() == "")
             {
                 return;
             }
             if (content_str != "")
             {
-                chexk_str = chexk_str.Replace(".", "").Replace("*", ".*?");
-                MatchCollection mc = Regex.Matches(content_str, chexk_str);
+                check_str = check_str.Replace(".", "").Replace("*", ".*?");
+                MatchCollection mc = Regex.Matches(content_str, check_str);
                 for (int i = 0; i < mc.Count; i++)
                 {
                     string res = mc[i].Value;
@@ -2067,8 +2067,8 @@ namespace TermCorrectWPS
             }
             if (fastmode == "1")
             {
-                chexk_str = chexk_str.Replace(".", "").Replace("*", ".*?");
-                MatchCollection mc = Regex.Matches(SelriVikCorrect.wpsapp.ActiveDocument.Content.Text, chexk_str);
+                check_str = check_str.Replace(".", "").Replace("*", ".*?");
+                MatchCollection mc = Regex.Matches(SelriVikCorrect.wpsapp.ActiveDocument.Content.Text, check_str);
                 for (int i = 0; i < mc.Count; i++)
                 {
                     string res = mc[i].Value;
@@ -2083,7 +2083,7 @@ namespace TermCorrectWPS
             SelriVikCorrect.wpsapp.ActiveDocument.Range(ref end, ref start).Select();
          
             SelriVikCorrect.wpsapp.Selection.Find.ClearFormatting();
-            SelriVikCorrect.wpsapp.Selection.Find.Text = chexk_str;
+            SelriVikCorrect.wpsapp.Selection.Find.Text = check_str;
             SelriVikCorrect.wpsapp.Selection.Find.Forward = true;
             SelriVikCorrect.wpsapp.Selection.Find.Wrap = Word.WdFindWrap.wdFindStop;
             SelriVikCorrect.wpsapp.Selection.Find.MatchCase = true;
@@ -2165,9 +2165,9 @@ namespace TermCorrectWPS
            
         }
         //根据换行
-        public static void GetAllParagrah(int sel_type)
+        public static void GetAllParagraph(int sel_type)
         {
-            correct_paragrah.Clear();
+            correct_paragraph.Clear();
             string tmps = "";
             int sp = 0;
             if (sel_type == 0)
@@ -2190,7 +2190,7 @@ namespace TermCorrectWPS
 
                     item.text = res;
                     item.start = sp;
-                    correct_paragrah.Add(item);                   
+                    correct_paragraph.Add(item);                   
                 }
                 sp = sp + res.Length + 1;
             }
