@@ -18,13 +18,13 @@ namespace TermCorrectWPS
         {
 				if (sc.Contains(","))
 					{
-					string[] iu=sc.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-					int r=Convert.ToInt32(iu[0]);
+					string[] parts=sc.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+					int r=Convert.ToInt32(parts[0]);
 					// Empty parts count as missing: a single value with a comma, such as "128,", reuses
 					// the red part for the missing green and blue, so "128" alone is never split and
 					// goes to FromName instead.
-					int g=Convert.ToInt32(iu.Length > 1 ? iu[1] : iu[0]);
-					int b=Convert.ToInt32(iu.Length > 2 ? iu[2] : iu[0]);
+					int g=Convert.ToInt32(parts.Length > 1 ? parts[1] : parts[0]);
+					int b=Convert.ToInt32(parts.Length > 2 ? parts[2] : parts[0]);
 					return Color.FromArgb(r,g,b);
 					}
 				else

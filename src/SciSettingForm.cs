@@ -186,12 +186,12 @@ namespace TermCorrectWPS
             GetSciSettingStr();
             LoadDomain(SciSettingStr);
 
-            Word.Document words = SelriVikCorrect.wpsapp.ActiveDocument;
+            Word.Document doc = SelriVikCorrect.wpsapp.ActiveDocument;
             object muloc = iSelStart;
             object muloc1 = iSelStart;
             // Both ends are the old start, so the caret returns there with the selection
             // collapsed.
-            words.Range(ref muloc, ref muloc1).Select();
+            doc.Range(ref muloc, ref muloc1).Select();
         }
 
         private void JudgeDomainWeb()

@@ -147,20 +147,20 @@ namespace TermCorrectWPS
             }
             return str_result;
         }
-        public static void SendCorrectInformation(string post_date)
+        public static void SendCorrectInformation(string post_data)
         {
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
             {
-                string str_result = (string)SelriVikCorrectHttp.GetGeneralContent(post_date, "Get");
+                string str_result = (string)SelriVikCorrectHttp.GetGeneralContent(post_data, "Get");
             });
             thread.Start();
         }
-        public static string GetCorrectResult(string server_url, string post_date, bool gzip = false)
+        public static string GetCorrectResult(string server_url, string post_data, bool gzip = false)
         {
             string str_result = "";
-            post_date = "method=" + post_date;
-            post_date = post_date.Replace("=", ":\"").Replace("&", "\",");
-            post_date = "{" + post_date + "\"}";
+            post_data = "method=" + post_data;
+            post_data = post_data.Replace("=", ":\"").Replace("&", "\",");
+            post_data = "{" + post_data + "\"}";
             try
             {
                 System.Net.HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(server_url + "/do");
@@ -168,7 +168,7 @@ namespace TermCorrectWPS
                 httpWebRequest.KeepAlive = true;
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(post_date);
+                byte[] buffer = System.Text.Encoding.UTF8.GetBytes(post_data);
                 // gzip编码
                 if (gzip)
                 {
@@ -848,12 +848,12 @@ namespace TermCorrectWPS
             url_str = url_str + word_count.ToString() + "\",\"used_second\":\"";
                        
 
-            int faild_num = 16;
+            int thread_num = 16;
             colormode= SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "ColorMode");
 
             
            
-            Thread[] threads = new Thread[faild_num+5];
+            Thread[] threads = new Thread[thread_num+5];
             mColorConfigFlag = false;
             if (SelriVikCorrect.correct_type != "1" && SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "symcorrect") == "1")
             {
@@ -883,8 +883,8 @@ namespace TermCorrectWPS
             correct_result.Clear();
             correct_result_json_str.Clear();
             SelriVikCorrect.thread_exit = false;
-            correct_log = "校对线程数：" + faild_num;
-            for (int l = 0; l < faild_num; l++)
+            correct_log = "校对线程数：" + thread_num;
+            for (int l = 0; l < thread_num; l++)
             {
                 if (fastmode=="1")
                 {
@@ -904,7 +904,7 @@ namespace TermCorrectWPS
             if (SelriVikCorrectHttp.IniReadValue(SelriVikCorrect.Addin_path + "UITermsetting.ini", "SelriVikCorrect", "symcorrect") == "1" && SelriVikCorrect.correct_type != "1")
                 {
                 
-                for (int l = faild_num; l < faild_num+5; l++)
+                for (int l = thread_num; l < thread_num+5; l++)
                 {
                     if (fastmode=="1")
                     {
@@ -1454,18 +1454,18 @@ namespace TermCorrectWPS
             }
             return true;
         }
-        public static bool SelectErrorWordsByText(string er_w, int M_R)
+        public static bool SelectErrorWordsByText(string error_word, int offset)
         {
            
-            if (M_R> 0)
+            if (offset> 0)
             {
                 
-                SelriVikCorrect.wpsapp.Selection.MoveRight(Type.Missing, M_R, Type.Missing);
+                SelriVikCorrect.wpsapp.Selection.MoveRight(Type.Missing, offset, Type.Missing);
             }
 
 
             SelriVikCorrect.wpsapp.Selection.Find.ClearFormatting();
-            SelriVikCorrect.wpsapp.Selection.Find.Text = er_w;
+            SelriVikCorrect.wpsapp.Selection.Find.Text = error_word;
             SelriVikCorrect.wpsapp.Selection.Find.Forward = true;
             SelriVikCorrect.wpsapp.Selection.Find.Wrap = Word.WdFindWrap.wdFindContinue;
             SelriVikCorrect.wpsapp.Selection.Find.Execute(Type.Missing, Type.Missing, Type.Missing,
