@@ -316,13 +316,12 @@ namespace TermCorrectWPS
                 button1.Enabled = true;
             }
 
-            string domains_tringstr = domains_str;
             treeView1.ExpandAll();
             foreach (TreeNode node in treeView1.Nodes)
             {
                 // Tags are matched as substrings, so both the saved A','D form and the A|D form
                 // from GetSciSettingStr check the right nodes.
-                if (domains_tringstr.Contains(node.Tag.ToString()))
+                if (domains_str.Contains(node.Tag.ToString()))
                 {
                     node.Checked = true;
                     node.BackColor = Color.FromArgb(239, 108, 40);

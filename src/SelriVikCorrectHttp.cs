@@ -87,7 +87,7 @@ namespace TermCorrectWPS
             // 存储的结构
             // 字符串指针
             // 路径
-            int i = SelriVikCorrectHttp.GetPrivateProfileString(section, key, "", temp, 255, path);
+            SelriVikCorrectHttp.GetPrivateProfileString(section, key, "", temp, 255, path);
             return temp.ToString().Trim();
         }
         [DllImport("kernel32")]
@@ -151,7 +151,7 @@ namespace TermCorrectWPS
         {
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
             {
-                string str_result = (string)SelriVikCorrectHttp.GetGeneralContent(post_data, "Get");
+                SelriVikCorrectHttp.GetGeneralContent(post_data, "Get");
             });
             thread.Start();
         }
@@ -384,7 +384,6 @@ namespace TermCorrectWPS
             StreamReader sr = null;
             try
             {
-                long timestamp = GetCurrentTimeUnix();
                 WebRequest request = WebRequest.Create(url + "&token=" + SelriVikCorrect.token);
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Method = "GET";
@@ -785,9 +784,7 @@ namespace TermCorrectWPS
                             sel_paragraphs = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s1, ref s2).Paragraphs;
 
 
-                            object s3 = SelriVikCorrect.wpsapp.Selection.Start;
-                            object s4 = SelriVikCorrect.wpsapp.Selection.End;
-                            sel_paragraphs2 = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s3, ref s4).Paragraphs;
+                            sel_paragraphs2 = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s1, ref s2).Paragraphs;
                             correct_sentences_num = sel_paragraphs.Count;
                             sym_correct_sentences_num = correct_sentences_num;
                             word_count = SelriVikCorrect.wpsapp.Selection.Paragraphs[1].Range.ComputeStatistics(WdStatistic.wdStatisticWords);
@@ -817,9 +814,7 @@ namespace TermCorrectWPS
                             object s1 = SelriVikCorrect.wpsapp.Selection.Start;
                             object s2 = SelriVikCorrect.wpsapp.Selection.End;
                             sel_sentences = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s1, ref s2).Sentences;
-                            object s3 = SelriVikCorrect.wpsapp.Selection.Start;
-                            object s4 = SelriVikCorrect.wpsapp.Selection.End;
-                            sel_paragraphs2 = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s3, ref s4).Paragraphs;
+                            sel_paragraphs2 = SelriVikCorrect.wpsapp.ActiveDocument.Range(ref s1, ref s2).Paragraphs;
 
                             correct_sentences_num = sel_sentences.Count;
                             sym_correct_sentences_num = sel_paragraphs2.Count;
@@ -1083,10 +1078,9 @@ namespace TermCorrectWPS
                             {
                                 count_err = count_err + 1;
                                 completes = completes + current_mul_line + ",";
-                                string newGUID_str = new string('0', 1);
 
                                 ProComplete.errorCounter++;
-                                newGUID_str = System.Guid.NewGuid().ToString();
+                                string newGUID_str = System.Guid.NewGuid().ToString();
                                 if (info.type.Contains("敏感词"))
                                 {
                                     correct_result.Add("TermCorrect" + newGUID_str + correct_sentence[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type+",敏感词,"+info.error_classify+ ",@#@" + info.error_word + "@#@" + psg_str);
@@ -1214,11 +1208,10 @@ namespace TermCorrectWPS
                                 count_err = count_err + 1;
                                 completes = completes + current_mul_line + ",";
 
-                                string newGUID_str = new string('0', 1);
 
 
                                 ProComplete.errorCounter++;
-                                newGUID_str = System.Guid.NewGuid().ToString();
+                                string newGUID_str = System.Guid.NewGuid().ToString();
                                 if (info.type.Contains("敏感词"))
                                 {
                                     correct_result.Add("TermCorrect" + newGUID_str + correct_paragraph[current_mul_line - 1].start.ToString(), "1," + info.right_word + "," + info.type + ",敏感词," + info.error_classify + ",@#@" + info.error_word + "@#@" + psg_str);
@@ -1678,9 +1671,8 @@ namespace TermCorrectWPS
                         }  
                     }
                 }
-                catch(Exception e1)
+                catch(Exception)
                 {
-                    string Text1 = e1.Message;
                 }
             }
             
