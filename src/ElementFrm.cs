@@ -14,10 +14,9 @@ namespace TermCorrectWPS
         {
             InitializeComponent();
             propertyGrid1.SetParent(this);
-            // The count 11 must match the elements set up below and both loops over them; adding a
-            // field means changing all three.
+            // The count 11 must match the elements set up below; adding a field means changing it.
             Element[] el = new Element[11];
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < el.Length; i++)
             {
                 el[i] = new Element();
             }
@@ -101,7 +100,7 @@ namespace TermCorrectWPS
             #endregion
 
             var ec = new Elements();
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < el.Length; i++)
             {
                 el[i].ReadOnly = false;
                 el[i].Value = SelriVikCorrectHttp.GetDocCustomProperty(el[i].Id, null).Trim();
