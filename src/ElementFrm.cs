@@ -119,8 +119,6 @@ namespace TermCorrectWPS
             this.Hide();
             Elements ec  = (Elements)propertyGrid1.SelectedObject ;
 
-            for (int i = 0; i < 11; i++) 
-
             foreach (Element item in ec)
             {
                 
