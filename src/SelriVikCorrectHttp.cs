@@ -1536,11 +1536,11 @@ namespace TermCorrectWPS
             {
                 return "";
             }
-            foreach (Bookmark tempo_bookmark in sel.Bookmarks)
+            foreach (Bookmark bookmark in sel.Bookmarks)
                 {
-                    if (tempo_bookmark.Name.Contains("TermCorrect") && sel.Start >= tempo_bookmark.Start && sel.End <= tempo_bookmark.End)
+                    if (bookmark.Name.Contains("TermCorrect") && sel.Start >= bookmark.Start && sel.End <= bookmark.End)
                     {
-                        return tempo_bookmark.Name;
+                        return bookmark.Name;
                     }
                 }
             
